@@ -63,9 +63,8 @@ public static class Host
                 save.BackgroundMusicPlayer = menuMusic.gameObject;
                 save.SoundControl = Toggle("music", menuMusic);
                 save.SoundControlEffects = Toggle("effects", Sound("Effects", 0.5f));
-                var play = Make<LoadScene>("Play");
+                var play = Sound("Play", 0.5f).gameObject.AddComponent<LoadScene>();
                 Clickable("play", play.gameObject, () => play.LoadingScene("Game"));
-                play.gameObject.AddComponent<AudioSource>().clip = new AudioClip { length = 0.5f };
                 play.gameObject.AddComponent<ClickSoundEffect>();
                 break;
             case "Game":
@@ -160,10 +159,10 @@ public static class Host
                 if (game.WinTextGameObject.activeSelf && game.WinText.enabled) shown += game.WinText.text + "\n";
                 return shown + $"wins, draws, losses: {game.Scores.text.Replace("\n", ", ")}\nmusic {Playing(game.BackgroundSound)}";
             default:
-                return string.Join("\n", Engine.Objects.Select(o => (TMP_Text)o.GetComponent<TextMeshPro>() is { } t
-                    ? $"{t.text} TextMeshPro, size {t.fontSize}, colour {t.color.r},{t.color.g},{t.color.b}"
-                    : o.GetComponent<TextMesh>() is { } m ? $"{m.text} TextMesh, size {m.fontSize}, colour {m.color.r},{m.color.g},{m.color.b}" : null)
-                    .Where(line => line != null));
+                var labels = Engine.Objects.Select(o => o.GetComponent<TextMeshPro>() is { } t ? (t.text, kind: "TextMeshPro", size: t.fontSize, t.color)
+                    : o.GetComponent<TextMesh>() is { } m ? (m.text, kind: "TextMesh", size: m.fontSize, m.color) : default);
+                return string.Join("\n", labels.Where(l => l.kind != null)
+                    .Select(l => $"{l.text} {l.kind}, size {l.size}, colour {l.color.r},{l.color.g},{l.color.b}"));
         }
     }
 }
