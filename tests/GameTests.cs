@@ -10,7 +10,7 @@ using Xunit;
 
 public class GameTests
 {
-    static T Find<T>(string name) => Engine.Objects.First(o => o.name == name).GetComponent<T>();
+    static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
     static GameController Game => Find<GameController>("GameController");
     static string Board => string.Concat(Game.buttonList.Select(t => t.text == "" ? "." : t.text));
     static string Saved(params string[] keys) => string.Join(" ", keys.Select(PlayerPrefs.GetString));
