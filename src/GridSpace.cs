@@ -35,7 +35,7 @@ public class GridSpace : MonoBehaviour
             if(SoundEffects)
             {
                 // Music pauses while the click plays, and Update resumes it once the click has
-                // finished.
+                // finished, unless the game has been won or lost.
                 BackgroundSound.Pause();
                 ClickSound.Play();
             }
@@ -47,7 +47,7 @@ public class GridSpace : MonoBehaviour
 
     void Update()
     {
-        if (!ClickSound.isPlaying )
+        if (!ClickSound.isPlaying && gameController.HasWon(gameController.GetPlayer()) != 'w')
         {
             BackgroundSound.UnPause();
         }

@@ -160,6 +160,7 @@ public class GameTests
         Assert.True(Game.PannelOfWinText.activeSelf && Game.WinTextGameObject.activeSelf && Game.WinText.enabled && Game.RestartButton.activeSelf);
         Assert.All(Game.buttonList, text => Assert.False(text.GetComponent<Button>().interactable));
         Assert.Equal(scores, Game.Scores.text);
+        Assert.Equal(result == "It was a draw!", Find<AudioSource>("Camera").isPlaying);
     }
 
     [Theory]
