@@ -114,17 +114,17 @@ public class GameController : MonoBehaviour
             return 'w';
         }
 
-        var retVal = true;
+        var isBoardFull = true;
 
         for (var i = 0; i < 9; i++)
         {
             if (buttonList[i].text != "O" && buttonList[i].text != "X")
             {
-                retVal = false;
+                isBoardFull = false;
             }
         }
 
-        if (retVal)
+        if (isBoardFull)
         {
             return 'd';
         }
@@ -283,8 +283,7 @@ public class GameController : MonoBehaviour
                 buttonList[i].text = player;
                 moves[length] = i;
 
-                var score = Minimax(player == "X" ? "O" : "X", depth + 1);
-                scores[length] = score;
+                scores[length] = Minimax(player == "X" ? "O" : "X", depth + 1);
 
                 length++;
 
