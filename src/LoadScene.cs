@@ -4,11 +4,6 @@ using UnityEngine.SceneManagement;
 public class LoadScene : MonoBehaviour
 {
 
-    public LoadScene()
-    {
-
-    }
-
     /// <summary>
     /// The scene name must be included in the build settings to load.
     /// </summary>

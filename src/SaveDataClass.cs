@@ -8,7 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public class SaveDataClass : MonoBehaviour
 {
-    readonly object SaveData;
     public Text m_MyText;
     public GameObject BackgroundMusicPlayer;
     public System.String DropDownVal;
